@@ -426,8 +426,8 @@ namespace PinEditor
 					Pin p = new Pin();
 					p.label = record.IsDBNull(0) ? "" : record.GetString(0);
 					p.note = record.IsDBNull(1) ? "" : record.GetString(1);
-					p.lon = record.GetFloat(3);
-					p.lat = record.GetFloat(4);
+					p.lon = record.GetDouble(3);
+					p.lat = record.GetDouble(4);
 					// The category column is a 1-based position in the category rows as read. For
 					// example, cat 3 maps to result[2]. Any value below 1 or past the last folder
 					// sends the pin to the first folder, so no pin is dropped.
