@@ -81,7 +81,7 @@ namespace PinEditor
 			{
 				// Answering Yes while the database path is missing is treated as cancel. The
 				// unsaved Droyd changes are then not dropped silently.
-				if (!File.Exists(cboDroydPath.Text))
+				if (!File.Exists(currentDroydFile))
 				{
 					MessageBox.Show(Resources.droydFileError);
 					return true;
@@ -341,6 +341,8 @@ namespace PinEditor
 		
 		/* Путь и имя текущего файла, чтобы иметь возможность делать автоматически Save (а не SaveAs). */
 		private string currentKMLFile;
+		/* Путь к загруженной базе Droyd: в поле пути может быть уже набран другой файл. */
+		private string currentDroydFile;
 		private bool kmlChanged;
 		private bool droydChanged;
 
@@ -508,14 +510,14 @@ namespace PinEditor
 		/// </summary>
 		private void cmdSaveDroyd_Click(object sender, EventArgs e)
 		{
-			if (!File.Exists(cboDroydPath.Text))
+			if (!File.Exists(currentDroydFile))
 			{
 				MessageBox.Show(Resources.droydFileError);
 				return;
 			}
 			try
 			{
-				WriteDroydFile(cboDroydPath.Text, treeDroyd.Nodes);
+				WriteDroydFile(currentDroydFile, treeDroyd.Nodes);
 				cmdSaveDroyd.Enabled = droydChanged = false;
 			}
 			catch (Exception ex)
@@ -542,6 +544,7 @@ namespace PinEditor
 					treeDroyd.Nodes.Add(tnode);
 				treeDroyd.ExpandAll();
 				cmdDroydNewCategory.Enabled = treeDroyd.Enabled = true;
+				currentDroydFile = cboDroydPath.Text;
 			}
 			catch (Exception ex)
 			{
