@@ -56,8 +56,9 @@ namespace PinEditor
 			var dres = MessageBox.Show(Resources.saveKMLMsg, Resources.saveMsgTitle,MessageBoxButtons.YesNoCancel);
 			if (dres == DialogResult.Yes)
 			{
+				// A failed save leaves the flag set and cancels the action, so the edits are kept.
 				cmdSaveKML_Click(sender, e);
-				return false;
+				return kmlChanged;
 			}
 			if (dres == DialogResult.No)
 			{
@@ -87,7 +88,7 @@ namespace PinEditor
 					return true;
 				}
 				cmdSaveDroyd_Click(sender, e);
-				return false;
+				return droydChanged;
 			}
 			if (dres == DialogResult.No)
 			{

@@ -94,6 +94,18 @@ namespace PinEditor.Tests
 				conn.Open();
 				Assert.Equal(1L, new SQLiteCommand("SELECT MIN(cat) FROM pin;", conn).ExecuteScalar());
 			}
+			// The database can no longer be written: Yes at the save prompt keeps the changes and cancels.
+			using (frmMain form = new frmMain())
+			using (SQLiteConnection conn = new SQLiteConnection("Data Source=" + file))
+			{
+				Private.Get<ComboBox>(form, "cboDroydPath").Text = file;
+				conn.Open();
+				new SQLiteCommand("DROP TABLE pin;", conn).ExecuteNonQuery();
+				Private.Call(form, "cmdDroydNewCategory_Click", form, EventArgs.Empty);
+				using (Private.Answer(DialogResult.Yes))
+					Assert.True((bool)Private.Call(form, "SaveAskDroyd", form, EventArgs.Empty));
+				Assert.True(Private.Get<bool>(form, "droydChanged"));
+			}
 		}
 
 		[Fact]

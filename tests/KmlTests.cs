@@ -98,6 +98,16 @@ namespace PinEditor.Tests
 				Assert.Equal(28.1234567, PinAt(towns, 0).lon);
 				Assert.Equal(57.7089, PinAt(towns.Nodes[1], 0).lat);
 				Assert.Equal(2, Root(form).Nodes.Count);
+
+				// The file can no longer be written: Yes at the save prompt keeps the changes and cancels.
+				File.Delete(file);
+				Directory.CreateDirectory(file);
+				TreeView treeKML = Private.Get<TreeView>(form, "treeKML");
+				treeKML.SelectedNode = towns.Nodes[0];
+				Private.Call(form, "tree_KeyDown", treeKML, new KeyEventArgs(Keys.Delete));
+				using (Private.Answer(DialogResult.Yes))
+					Assert.True((bool)Private.Call(form, "SaveAskKML", form, EventArgs.Empty));
+				Assert.True(Private.Get<bool>(form, "kmlChanged"));
 			}
 		}
 

@@ -43,6 +43,22 @@ namespace PinEditor.Tests
 			return new DragEventArgs(new DataObject(info), 0, screen.X, screen.Y, DragDropEffects.All, DragDropEffects.None);
 		}
 
+		/// <summary>
+		/// Answers every message box that opens until the returned timer is disposed, as a user
+		/// clicking the same button each time.
+		/// </summary>
+		public static Timer Answer(DialogResult answer)
+		{
+			Timer timer = new Timer { Interval = 50 };
+			timer.Tick += delegate
+			{
+				foreach (Form open in Application.OpenForms)
+					if (open.Modal) { open.DialogResult = answer; break; }
+			};
+			timer.Start();
+			return timer;
+		}
+
 		public static string TempFile(string extension)
 		{
 			return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
