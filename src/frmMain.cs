@@ -961,18 +961,18 @@ namespace PinEditor
 			// text.
 			if (e.Label == null || e.Label == "") { e.CancelEdit = true; return; }
 			// For pins, the label lives in Pin and is copied there. Folder names are read from
-			// Text when saving. Folder renames do not set the changed flags.
+			// Text when saving. Both renames set the changed flags.
 			if (e.Node is PinNode)
 			{
 				((PinNode)e.Node).Pin.label = e.Label;
-				if (sender == treeKML)
-				{
-					cmdSaveKML.Enabled = kmlChanged = true;
-				}
-				else if (sender == treeDroyd)
-				{
-					cmdSaveDroyd.Enabled = droydChanged = true;
-				}
+			}
+			if (sender == treeKML)
+			{
+				cmdSaveKML.Enabled = kmlChanged = true;
+			}
+			else if (sender == treeDroyd)
+			{
+				cmdSaveDroyd.Enabled = droydChanged = true;
 			}
 		}
 

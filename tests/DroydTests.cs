@@ -58,6 +58,8 @@ namespace PinEditor.Tests
 				Assert.Equal(37.6173, unnamed.lon);
 				Assert.Equal(55.7558, unnamed.lat);
 				Assert.True(tree.Enabled);
+				Private.Call(form, "tree_AfterLabelEdit", tree, new NodeLabelEditEventArgs(tree.Nodes[0], "Cafes"));
+				Assert.True(Private.Get<bool>(form, "droydChanged"));
 			}
 		}
 
