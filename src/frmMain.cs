@@ -418,6 +418,8 @@ namespace PinEditor
 				{
 					result.Add(new FolderNode(record.GetString(0)));
 				}
+				reader.Close();
+				cmd.Dispose();
 				// An empty category table still yields one folder, so the pin loop always has a
 				// result[0] to fall back to.
 				if (result.Count == 0) result.Add(new FolderNode("default"));
@@ -438,6 +440,8 @@ namespace PinEditor
 					if (catnum < 0 || catnum >= result.Count) catnum = 0;
 					result[catnum].Nodes.Add(new PinNode(p));
 				}
+				reader.Close();
+				cmd.Dispose();
 				conn.Close();
 			}
 			return result;
@@ -706,9 +710,9 @@ namespace PinEditor
 			if (info.source == treeKML)
 			{
 				// A move within the KML tree is refused onto the node itself, into its own subtree
-				// (its FullPath is a prefix of the target's), and for a folder, onto its current
-				// parent, where nothing would change.
-				if (t is FolderNode && t != info.data && !t.FullPath.Contains(info.data.FullPath) && !(info.data is FolderNode && info.data.Parent == t))
+				// (its FullPath and a separator begin the target's), and for a folder, onto its
+				// current parent, where nothing would change.
+				if (t is FolderNode && t != info.data && !(t.FullPath + treeKML.PathSeparator).StartsWith(info.data.FullPath + treeKML.PathSeparator, StringComparison.Ordinal) && !(info.data is FolderNode && info.data.Parent == t))
 					e.Effect = DragDropEffects.Move;
 			}
 			else
