@@ -104,7 +104,7 @@ namespace PinEditor.Tests
 				conn.Open();
 				new SQLiteCommand("DROP TABLE pin;", conn).ExecuteNonQuery();
 				Private.Call(form, "cmdDroydNewCategory_Click", form, EventArgs.Empty);
-				using (Private.Answer(DialogResult.Yes))
+				using (Private.OnModal(box => box.DialogResult = DialogResult.Yes))
 					Assert.True((bool)Private.Call(form, "SaveAskDroyd", form, EventArgs.Empty));
 				Assert.True(Private.Get<bool>(form, "droydChanged"));
 			}

@@ -22,24 +22,16 @@ namespace PinEditor.Tests
 				root.Nodes.Add(node);
 				treeKML.Nodes.Add(root);
 				treeKML.SelectedNode = node;
-				// The dialog is modal: a timer fills it in and presses OK while it is shown.
-				Timer timer = new Timer { Interval = 100 };
-				timer.Tick += delegate
+				// The dialog is modal: it is filled in and OK is pressed while it is shown.
+				using (Private.OnModal(open =>
 				{
-					foreach (Form open in Application.OpenForms)
-					{
-						if (!(open is frmEditPin)) continue;
-						timer.Stop();
-						Private.Get<TextBox>(open, "txtLabel").Text = "Bakery";
-						Private.Get<TextBox>(open, "txtNote").Text = "bread";
-						Private.Get<TextBox>(open, "txtLon").Text = (31.25).ToString();
-						Private.Get<TextBox>(open, "txtLat").Text = (60.125).ToString();
-						Private.Get<Button>(open, "cmdOK").PerformClick();
-						return;
-					}
-				};
-				timer.Start();
-				Private.Call(form, "tree_DoubleClick", treeKML, EventArgs.Empty);
+					Private.Get<TextBox>(open, "txtLabel").Text = "Bakery";
+					Private.Get<TextBox>(open, "txtNote").Text = "bread";
+					Private.Get<TextBox>(open, "txtLon").Text = (31.25).ToString();
+					Private.Get<TextBox>(open, "txtLat").Text = (60.125).ToString();
+					Private.Get<Button>(open, "cmdOK").PerformClick();
+				}))
+					Private.Call(form, "tree_DoubleClick", treeKML, EventArgs.Empty);
 				Assert.Equal("Bakery", node.Text);
 				Assert.Equal("bread", node.Pin.note);
 				Assert.Equal(31.25, node.Pin.lon);

@@ -105,7 +105,7 @@ namespace PinEditor.Tests
 				TreeView treeKML = Private.Get<TreeView>(form, "treeKML");
 				treeKML.SelectedNode = towns.Nodes[0];
 				Private.Call(form, "tree_KeyDown", treeKML, new KeyEventArgs(Keys.Delete));
-				using (Private.Answer(DialogResult.Yes))
+				using (Private.OnModal(box => box.DialogResult = DialogResult.Yes))
 					Assert.True((bool)Private.Call(form, "SaveAskKML", form, EventArgs.Empty));
 				Assert.True(Private.Get<bool>(form, "kmlChanged"));
 			}

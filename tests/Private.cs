@@ -44,16 +44,16 @@ namespace PinEditor.Tests
 		}
 
 		/// <summary>
-		/// Answers every message box that opens until the returned timer is disposed, as a user
-		/// clicking the same button each time.
+		/// Hands each modal form that opens to answer, as a user would fill it in and close it,
+		/// until the returned timer is disposed.
 		/// </summary>
-		public static Timer Answer(DialogResult answer)
+		public static Timer OnModal(Action<Form> answer)
 		{
 			Timer timer = new Timer { Interval = 50 };
 			timer.Tick += delegate
 			{
 				foreach (Form open in Application.OpenForms)
-					if (open.Modal) { open.DialogResult = answer; break; }
+					if (open.Modal) { answer(open); break; }
 			};
 			timer.Start();
 			return timer;
